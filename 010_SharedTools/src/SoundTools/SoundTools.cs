@@ -1,0 +1,28 @@
+using System.IO;
+using System.Windows.Forms;
+using System.Collections;
+
+namespace SharedTools.SoundTools
+{
+    public static class SoundTools
+    {
+        public static ArrayList getSounds()
+        {
+            ArrayList sounds = new ArrayList();
+            // Throws if the fixed media folder is missing, before the application folder is read.
+            string[] ss = Directory.GetFileSystemEntries(@"c:\windows\media", "*.wav");
+            for (int i = 0; i < ss.Length; i++)
+            {
+                sounds.Add(ss[i]);
+            }
+
+            // Results are appended after the system sounds, so system entries always come first.
+            ss = Directory.GetFileSystemEntries(Application.StartupPath + @"\Sounds", "*.wav");
+            for (int i = 0; i < ss.Length; i++)
+            {
+                sounds.Add(ss[i]);
+            }
+            return sounds;
+        }
+    }
+}
