@@ -74,14 +74,18 @@ namespace SharedTools.ExcelTools
                 string connString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + excelFile +
                                     ";Extended Properties=Excel 8.0;";
 
-                // Create connection object by using the preceding connection string.
-                objConn = new OleDbConnection(connString);
-
-                //Open the connection to be able to grab a list of sheets
-                objConn.Open();
-                // The list holds Jet table names, so sheets come back as "Sheet1$", possibly
-                // quoted, and named ranges are included as well.
-                dt = objConn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                // Jet's OLE DB provider does not run on Mono: the workbook is read through
+                // ExcelDataReader, and each sheet is listed as Jet named it, "Sheet1$".
+                dt = new DataTable();
+                dt.Columns.Add("TABLE_NAME");
+                using (System.IO.FileStream stream = System.IO.File.OpenRead(excelFile))
+                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+                {
+                    do
+                    {
+                        dt.Rows.Add(reader.Name + "$");
+                    } while (reader.NextResult());
+                }
 
                 if (dt == null)
                 {
