@@ -26,7 +26,9 @@ namespace Courier
                 ModuleManager.ModuleProcessor.shoppingCartModule.CustomerUpdateList = ModuleManager.ModuleProcessor.accountingModuleSynchronizer.CustomerUpdateList;
                 ModuleManager.ModuleProcessor.shoppingCartModule.ItemUpdateList = ModuleManager.ModuleProcessor.accountingModuleSynchronizer.ItemUpdateList;
 
+                AddonManager.Logic.AddonProcessor.onSync();
                 ModuleManager.ModuleProcessor.shoppingCartModule.doUpdates();
+                AddonManager.Logic.AddonProcessor.onEndSync();
 
                 // The setting must hold a boxed bool; null or another type throws here.
                 if ((bool)ModuleManager.ModuleProcessor.accountingModule.CompanySettings[ModuleManager.ModuleProcessor.accountingModule.INVOICESETTING])
@@ -37,6 +39,7 @@ namespace Courier
                     {
                         ModuleManager.ModuleProcessor.shoppingCartModule.doImport();
                         ModuleManager.ModuleProcessor.accountingModuleSynchronizer.InvoiceRecords = ModuleManager.ModuleProcessor.shoppingCartModule.OrderImportList;
+                        AddonManager.Logic.AddonProcessor.onInvoiceImport();
 
                         // The whole import count is deducted, so the total can go negative: 2 left
                         // and 5 orders gives -3. Deduction happens before the accounting import

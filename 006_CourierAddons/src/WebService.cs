@@ -12,7 +12,7 @@ public class WebService : System.Web.Services.Protocols.SoapHttpClientProtocol {
     /// <remarks/>
     public WebService() {
         try {
-            this.Url = "http://www.courier-services.example/CourierAdmin/courierServices.php";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["WebServiceUrl"] ?? "http://www.courier-services.example/CourierAdmin/courierServices.php";
         } catch {
         }
     }

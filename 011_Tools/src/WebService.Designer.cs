@@ -14,7 +14,7 @@ public class WebService : System.Web.Services.Protocols.SoapHttpClientProtocol {
     
     public WebService() {
         try {
-            this.Url = "http://www.galdevio.com/CourierAdmin/courierServices.php";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["WebServiceUrl"] ?? "http://www.galdevio.com/CourierAdmin/courierServices.php";
         }
         catch {
         }

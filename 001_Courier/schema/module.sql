@@ -1,0 +1,2 @@
+CREATE TABLE Security (ID Text, FirstName Text, LastName Text, Street Text, City Text, State Text, Zip Text, Email Text, URL Text, ComputerID Text, UsesLeft Integer, LOCKED YESNO DEFAULT 0, Expired YESNO DEFAULT 0, Broken YESNO DEFAULT 0, Company Text, Phone Text, WebServiceUserName Text, WebServicePassword Text);
+CREATE TABLE Events (ID Integer PRIMARY KEY, TransactionName Text, TransactionDetails Text, TransactionTime Text);
