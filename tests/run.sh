@@ -7,12 +7,14 @@ dotnet build Courier.slnx -nologo -v q
 work=$(mktemp -d)
 cp -r build/. build-tests/. "$work/"
 cp "$(dirname "$(find ~/.nuget/packages/xunit.runner.console -path '*tools/net48/*' -name 'xunit.console.exe' | head -1)")"/* "$work/"
+# The tests run in the runner's own domain, which reads the tests' settings as Courier reads its own.
+cp "$work/Tests.dll.config" "$work/xunit.console.exe.config"
 export MONO_IOMAP=all DISPLAY=:97
 Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!
 stubs/VendorServices/start.sh "$work" "$work/vendor"
 trap 'kill $xvfb $(cat "$work"/vendor/*.pid) 2>/dev/null' EXIT
 set +e
-(cd "$work" && mono xunit.console.exe Tests.dll -noshadow -xml results.xml "$@")
+(cd "$work" && mono xunit.console.exe Tests.dll -noshadow -noappdomain -xml results.xml "$@")
 python3 - "$work/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 a = E.parse(sys.argv[1]).getroot().find("assembly")

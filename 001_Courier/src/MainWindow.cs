@@ -30,6 +30,7 @@ namespace Courier
         private Hashtable shoppingCartDlls;
         private Hashtable accountingDlls;
         private int licenceState;
+        private BackgroundWorker updates = new BackgroundWorker();
 
         public MainWindow()
         {
@@ -120,7 +121,6 @@ namespace Courier
             BackgroundWorker heartbeat = new BackgroundWorker();
             heartbeat.DoWork += delegate { Lic.HeartBeat.HeartBeat.heartbeat(); };
             heartbeat.RunWorkerAsync();
-            BackgroundWorker updates = new BackgroundWorker();
             updates.DoWork += Updater.Tools.Updater.checkForUpdates;
             updates.RunWorkerAsync();
         }
