@@ -42,6 +42,10 @@ namespace CourierAddons.UI
 
         private void dataGridView1_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
+            // Mono's grid also removes its empty new row, which the table never held.
+            if (e.RowIndex >= mappingRowData.Count)
+                return;
+
             DatabaseConnector db = new DatabaseConnector(DatabaseConstants.databaseConnectionString);
 
 
