@@ -180,20 +180,26 @@ namespace SharedTools.DatabaseTools
             return command;
         }
 
+        /// <summary>
+        /// A field as Jet's text gave it: "" for null, "True"/"False" for a Yes/No column, and
+        /// the stored text where a Yes/No column holds something else.
+        /// </summary>
         private static string readValue(SqliteDataReader reader, int i)
         {
-            object raw = reader.GetProviderSpecificValue(i);
-            if (raw == null || raw is DBNull)
+            if (reader.IsDBNull(i))
                 return string.Empty;
-            string type = (reader.GetDataTypeName(i) ?? string.Empty).ToUpperInvariant();
-            if (type == "YESNO" || type == "BIT" || type == "BOOLEAN" || type == "LOGICAL")
+            object value = reader.GetValue(i);
+            if (value is bool)
             {
-                if (raw is long)
-                    return ((long)raw != 0).ToString();
+                try
+                {
+                    return reader.GetString(i);
+                }
+                catch (InvalidCastException)
+                {
+                }
             }
-            if (raw is double)
-                return ((double)raw).ToString();
-            return Convert.ToString(raw);
+            return Convert.ToString(value);
         }
 
         private static string uniqueName(DataTable table, string name)
