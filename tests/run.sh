@@ -14,7 +14,7 @@ Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!
 stubs/VendorServices/start.sh "$work" "$work/vendor"
 trap 'kill $xvfb $(cat "$work"/vendor/*.pid) 2>/dev/null' EXIT
 set +e
-(cd "$work" && mono xunit.console.exe Tests.dll -noshadow -noappdomain -xml results.xml "$@")
+(cd "$work" && timeout 1500 mono xunit.console.exe Tests.dll -noshadow -noappdomain -xml results.xml "$@")
 python3 - "$work/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 a = E.parse(sys.argv[1]).getroot().find("assembly")
