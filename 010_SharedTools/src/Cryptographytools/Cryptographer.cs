@@ -108,8 +108,9 @@ namespace SharedTools.Cryptographytools
 
             // Decrypt the buffer into the destination string.
             byte[] plaintext = new byte[encrypted.Length];
-            cs.Read(plaintext, 0, plaintext.Length);
-            returnval = encoding.GetString(plaintext);
+            // Padding makes the cipher text longer than the plain text: keep only what was read.
+            int read = cs.Read(plaintext, 0, plaintext.Length);
+            returnval = encoding.GetString(plaintext, 0, read);
             return returnval;
         }
 

@@ -15,6 +15,7 @@ namespace SharedTools.NetTools
         {
             baseurl = baseURL;
             agent = Agent;
+            linksToCrawl.Add(baseurl);
         }
 
         private void Crawler_Load(object sender, EventArgs e)
@@ -40,7 +41,7 @@ namespace SharedTools.NetTools
                 ArrayList el = new ArrayList();
                 if (!crawledLinks.Contains(linksToCrawl[0].ToString()))
                 {
-                    el = TextTools.extractURLs(linksToCrawl[0].ToString());
+                    el = TextTools.extractURLs(WebTools.requestPage(linksToCrawl[0].ToString()));
                     processList(el, linksToCrawl[0].ToString());
                 }
                 else
@@ -75,12 +76,14 @@ namespace SharedTools.NetTools
         public event gotPageCallBack gotPage;
 
         /// <summary>
-        /// Wraps one page in a table keyed by its URL, e.g. {url: page}; it does not raise gotPage.
+        /// Wraps one page in a table keyed by its URL, e.g. {url: page}, and raises gotPage with it.
         /// </summary>
         public Hashtable onGotPage(string page, string url)
         {
             Hashtable pageItems = new Hashtable();
             pageItems.Add(url, page);
+            if (gotPage != null)
+                gotPage(pageItems);
             return pageItems;
         }
     }
