@@ -82,6 +82,7 @@ namespace Courier
             label.AutoSize = true;
             label.Anchor = AnchorStyles.Left;
             control.AutoSize = control is Label || control is Button;
+            layout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             layout.Controls.Add(label);
             layout.Controls.Add(control);
         }
