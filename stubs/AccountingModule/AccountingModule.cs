@@ -142,7 +142,8 @@ namespace AccountingModules
 
         public void onUpgrade(string version)
         {
-            EventLogger.logEvent("Upgrade", "Accounting module upgraded to " + version);
+            // The updater calls this on an instance of its own, which has no event logger yet.
+            new EventLogger(DatabaseConnectionString).logEvent("Upgrade", "Accounting module upgraded to " + version);
         }
     }
 

@@ -204,7 +204,8 @@ namespace ShoppingCartModules
 
         public void onUpgrade(string version)
         {
-            EventLogger.logEvent("Upgrade", "Shop module upgraded to " + version);
+            // The updater calls this on an instance of its own, which has no event logger yet.
+            new EventLogger(DatabaseConnectionString).logEvent("Upgrade", "Shop module upgraded to " + version);
         }
 
         public void showSettings()
