@@ -72,7 +72,7 @@ namespace VendorServices
                     result = arguments[0].InnerText == "counter" ? ticket : "nvu";
                     break;
                 case "sendRequestXML":
-                    result = request_xml(arguments[0].InnerText, arguments[1].InnerText);
+                    result = requestXml(arguments[0].InnerText, arguments[1].InnerText);
                     break;
                 case "closeConnection":
                     result = "OK";
@@ -86,7 +86,7 @@ namespace VendorServices
                 + "<" + call.LocalName + " xsi:type=\"xsd:string\">" + SecurityElement.Escape(result) + "</" + call.LocalName + "></tns:" + call.LocalName + "Response></soap:Body></soap:Envelope>";
         }
 
-        private static string request_xml(string requestTicket, string xml)
+        private static string requestXml(string requestTicket, string xml)
         {
             XmlDocument request = new XmlDocument();
             request.LoadXml(xml);

@@ -143,7 +143,7 @@ namespace SharedTools.DatabaseTools
         {
             if (excel)
                 throw new NotSupportedException("Excel workbooks are read only");
-            using (SqliteCommand command = command_for(translate(sql), values))
+            using (SqliteCommand command = commandFor(translate(sql), values))
             {
                 return command.ExecuteNonQuery();
             }
@@ -154,7 +154,7 @@ namespace SharedTools.DatabaseTools
             if (excel)
                 return readSheet(sql);
             DataTable table = new DataTable();
-            using (SqliteCommand command = command_for(translate(sql), values))
+            using (SqliteCommand command = commandFor(translate(sql), values))
             using (SqliteDataReader reader = command.ExecuteReader())
             {
                 for (int i = 0; i < reader.FieldCount; i++)
@@ -170,7 +170,7 @@ namespace SharedTools.DatabaseTools
             return table;
         }
 
-        private SqliteCommand command_for(string sql, object[] values)
+        private SqliteCommand commandFor(string sql, object[] values)
         {
             if (connection == null)
                 throw new InvalidOperationException("Not connected: " + connectionString);

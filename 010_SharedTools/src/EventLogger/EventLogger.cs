@@ -6,12 +6,11 @@ namespace SharedTools.EventLogger
 {
     /// <summary>
     /// Records a module's transactions in the Events table of its database and reads the latest
-    /// back for the transaction log. Without a database the events are kept in memory.
+    /// back for the transaction log.
     /// </summary>
     public class EventLogger
     {
         private string connectionString;
-        private DataTable memory = newTable();
 
         public EventLogger()
         {
@@ -25,11 +24,6 @@ namespace SharedTools.EventLogger
         public void logEvent(string name, string details)
         {
             string time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            if (connectionString == null)
-            {
-                memory.Rows.Add(name, details, time);
-                return;
-            }
             DatabaseConnector db = new DatabaseConnector(connectionString);
             db.connect();
             db.nonQueryParams("INSERT INTO Events (TransactionName, TransactionDetails, TransactionTime) VALUES (@p0, @p1, @p2)", name, details, time);
@@ -43,12 +37,6 @@ namespace SharedTools.EventLogger
         public DataTable getLastEventResult(int count)
         {
             DataTable result = newTable();
-            if (connectionString == null)
-            {
-                for (int i = memory.Rows.Count - 1; i >= 0 && result.Rows.Count < count; i--)
-                    result.ImportRow(memory.Rows[i]);
-                return result;
-            }
             DatabaseConnector db = new DatabaseConnector(connectionString);
             db.connect();
             foreach (string[] row in db.queryParams("SELECT TransactionName, TransactionDetails, TransactionTime FROM Events ORDER BY ID DESC LIMIT @p0", count))
