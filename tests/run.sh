@@ -7,8 +7,8 @@ dotnet build Courier.slnx -nologo -v q
 work=$(mktemp -d)
 cp -r build/. build-tests/. "$work/"
 cp "$(dirname "$(find ~/.nuget/packages/xunit.runner.console -path '*tools/net48/*' -name 'xunit.console.exe' | head -1)")"/* "$work/"
-# The tests run in the runner's own domain, which reads the tests' settings as Courier reads its own.
-cp "$work/Tests.dll.config" "$work/xunit.console.exe.config"
+# The tests run in the runner's own domain, which reads Courier's own settings as Courier does.
+cp "$work/Courier.exe.config" "$work/xunit.console.exe.config"
 export MONO_IOMAP=all DISPLAY=:97
 Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!
 stubs/VendorServices/start.sh "$work" "$work/vendor"
