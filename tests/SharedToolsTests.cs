@@ -221,6 +221,19 @@ public class SharedToolsTests
     }
 
     [Fact]
+    public void Image_lists_keep_the_images_of_a_subfolder_that_has_subfolders()
+    {
+        string folder = temp();
+        Directory.CreateDirectory(Path.Combine(folder, "vans/old"));
+        foreach (string file in new[] { "vans/kx204.jpg", "vans/old/kx100.gif" })
+            File.WriteAllText(Path.Combine(folder, file), "x");
+
+        ArrayList all = SharedTools.FileTools.FileReader.getImageFilesList(folder);
+        Assert.Equal(2, all.Count);
+        Assert.Contains(all.ToArray(), file => ((string)file).EndsWith("kx204.jpg"));
+    }
+
+    [Fact]
     public void Images_resize_into_the_box_and_rotate_their_bounds()
     {
         Bitmap source = new Bitmap(100, 50);
@@ -231,6 +244,17 @@ public class SharedToolsTests
         Bitmap rotated = SharedTools.ImageTools.ImageManipulator.RotateImage(source, 90);
         Assert.InRange(rotated.Width, 50, 51);
         Assert.InRange(rotated.Height, 100, 101);
+    }
+
+    [Fact]
+    public void Images_resize_a_jpeg_that_has_no_resolution()
+    {
+        string file = Path.Combine(temp(), "photo.jpg");
+        new Bitmap(100, 50).Save(file, System.Drawing.Imaging.ImageFormat.Jpeg);
+        Image photo = Image.FromFile(file);
+
+        Bitmap resized = SharedTools.ImageTools.ImageManipulator.resizeImage(photo, 40, 40);
+        Assert.Equal(new Size(40, 40), resized.Size);
     }
 
     private static XmlDocument feed()
@@ -312,6 +336,20 @@ public class SharedToolsTests
         Assert.Contains("bob@example.com", TextTools.extractEmailAddress("write to bob@example.com").ToArray());
         Assert.Equal("AB", TextTools.convertASCIItoText("&#65;&#66;"));
         Assert.Equal(new object[] { "http://example.org/a?b=1", "ftp://files.example.org/x" }, TextTools.extractURLs("see http://example.org/a?b=1 and ftp://files.example.org/x.").ToArray());
+    }
+
+    [Fact]
+    public void Text_tools_find_plain_email_addresses_wherever_they_stand()
+    {
+        Assert.Equal(new object[] { "lars@depot.example.com", "ops@depot.info" }, TextTools.extractEmailAddress("ask lars@depot.example.com today, or ops@depot.info.").ToArray());
+    }
+
+    [Fact]
+    public void Text_tools_extract_dates_in_the_order_written()
+    {
+        Assert.Equal(new object[] { "2026-12-18", "18 Dec 2026" }, TextTools.extractDates("Pickup 2026-12-18, invoice dated 18 Dec 2026.").ToArray());
+        Assert.Equal(new object[] { "18/12/2026", "12.18.26", "December 18, 2026", "3 March" }, TextTools.extractDates("Due 18/12/2026 (US 12.18.26), paid December 18, 2026 or by 3 March; ref 1-2/3").ToArray());
+        Assert.Empty(TextTools.extractDates("No date here, only 42 items at 1.5 each."));
     }
 
     [Fact]

@@ -151,42 +151,23 @@ namespace SharedTools.FileTools
             {
                 string[] dirs = Directory.GetDirectories(path);
 
-                // A folder with no subfolders adds its own images. Otherwise each subfolder is
-                // searched and then its images are added directly.
-                if (dirs.Length <= 0)
+                // A folder adds its own images, then each of its subfolders is searched the same
+                // way.
+                foreach (Object o in imagetypes)
                 {
-                    foreach (Object o in imagetypes)
+                    string filter = (string)o;
+                    string[] fileList = Directory.GetFiles(path, filter);
+                    for (i = 0; i < fileList.Length; i++)
                     {
-                        string filter = (string)o;
-                        string[] fileList = Directory.GetFiles(path, filter);
-                        for (i = 0; i < fileList.Length; i++)
-                        {
-                            // The Contains check stops duplicates, since folders are reached both
-                            // by recursion and by their parent's loop, but it is a linear scan per
-                            // file.
-                            if (!filesfound.Contains(fileList[i])) filesfound.Add(fileList[i]);
-                        }
+                        // The Contains check stops duplicates, but it is a linear scan per file.
+                        if (!filesfound.Contains(fileList[i])) filesfound.Add(fileList[i]);
                     }
                 }
-                else
+                for (j = 0; j < dirs.Length; j++)
                 {
-                    for (j = 0; j < dirs.Length; j++)
-                    {
-                        // The list is filled in place; the return value is ignored because it is
-                        // the same list.
-                        checkSubDirectories(dirs[j].ToString(), filesfound);
-
-                        foreach (Object o in imagetypes)
-                        {
-                            string filter = (string)o;
-                            string[] fileList = Directory.GetFiles(dirs[j].ToString(), filter);
-
-                            for (i = 0; i < fileList.Length; i++)
-                            {
-                                if (!filesfound.Contains(fileList[i])) filesfound.Add(fileList[i]);
-                            }
-                        }
-                    }
+                    // The list is filled in place; the return value is ignored because it is
+                    // the same list.
+                    checkSubDirectories(dirs[j].ToString(), filesfound);
                 }
             }
             catch (Exception e)

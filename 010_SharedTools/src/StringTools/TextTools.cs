@@ -141,7 +141,7 @@ namespace SharedTools.StringTools
             }
 
             // http://stackoverflow.com/questions/201323/what-is-the-best-regular-expression-for-validating-email-addresses/201378#201378
-            m = Regex.Matches(page, @"[_a-zA-Z0-9-]+(\.[_a-zA-Z0-9-]+)*@[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*\.(([0-9]{1,3})|([a-zA-Z]{2,3})|(aero|coop|info|museum|name))$");
+            m = Regex.Matches(page, @"[_a-zA-Z0-9-]+(\.[_a-zA-Z0-9-]+)*@[a-zA-Z0-9-]+(\.[a-zA-Z0-9-]+)*\.(([0-9]{1,3})|([a-zA-Z]{2,3})|(aero|coop|info|museum|name))\b");
 
             //Loop through and retrieve all matches
             foreach (object o in m)
@@ -216,6 +216,19 @@ namespace SharedTools.StringTools
         public static ArrayList extractDates(string text)
         {
             ArrayList dates = new ArrayList();
+
+            // Year-month-day, day/month/year or month/day/year (one separator of "-", "/" or "."),
+            // or a day with a month name or its short form, in either order.
+            string month = @"(Jan(uary)?|Feb(ruary)?|Mar(ch)?|Apr(il)?|May|June?|July?|Aug(ust)?|Sep(tember)?|Oct(ober)?|Nov(ember)?|Dec(ember)?)";
+            MatchCollection m = Regex.Matches(text,
+                @"\b(\d{4}(?<s>[-/.])\d{1,2}\k<s>\d{1,2}|\d{1,2}(?<s>[-/.])\d{1,2}\k<s>(\d{4}|\d{2})|\d{1,2} " + month + @"(,? \d{4})?|"
+                + month + @" \d{1,2}(,? \d{4})?)\b");
+
+            //Loop through and retrieve all matches
+            foreach (Match ma in m)
+            {
+                dates.Add(ma.Value);
+            }
 
             return dates;
         }
