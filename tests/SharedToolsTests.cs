@@ -54,10 +54,12 @@ public class SharedToolsTests
         System.Configuration.settingsHandler.saveSetting("ShoppingCartModule", "O'Brien \"Shop\"");
         System.Configuration.settingsHandler.saveSetting("AccountingModule", "Ledger");
 
-        Assert.Equal("O'Brien \"\"Shop\"\"", System.Configuration.settingsHandler.getSetting("ShoppingCartModule"));
+        Assert.Equal("O'Brien \"Shop\"", System.Configuration.settingsHandler.getSetting("ShoppingCartModule"));
         Hashtable both = System.Configuration.settingsHandler.getSettings(new ArrayList(new[] { "ShoppingCartModule", "AccountingModule" }));
         Assert.Equal("Ledger", both["AccountingModule"]);
-        Assert.Equal(string.Empty, System.Configuration.settingsHandler.getSetting("NoSuchColumn"));
+        Assert.ThrowsAny<Exception>(() => System.Configuration.settingsHandler.getSetting("NoSuchColumn"));
+        Assert.ThrowsAny<Exception>(() => System.Configuration.settingsHandler.saveSetting("NoSuchColumn", "x"));
+        Assert.ThrowsAny<Exception>(() => System.Configuration.settingsHandler.getSettings(new ArrayList(new[] { "NoSuchColumn" })));
     }
 
     [Fact]
@@ -108,6 +110,8 @@ public class SharedToolsTests
             string secret = crypto.Encrypt("pay 20 to Ann");
             Assert.DoesNotContain("Ann", secret);
             Assert.Equal("pay 20 to Ann", crypto.Decrypt(secret));
+            Assert.Equal("Café Müller", crypto.Decrypt(crypto.Encrypt("Café Müller")));
+            Assert.Throws<FormatException>(() => crypto.Decrypt("ZZ"));
         }
         PersistentCryptographer first = new PersistentCryptographer();
         PersistentCryptographer second = new PersistentCryptographer();
@@ -146,7 +150,7 @@ public class SharedToolsTests
         reporter.submitLog("no mail set", Constants.LOGSIMPLE);
         Assert.Contains("username was blank", File.ReadAllText(Path.Combine(log, "ErrorLog.txt")));
 
-        TcpListener smtp = new TcpListener(IPAddress.Loopback, 25);
+        TcpListener smtp = new TcpListener(IPAddress.Loopback, 2525);
         smtp.Start();
         string received = null;
         Thread server = new Thread(delegate()
@@ -177,10 +181,18 @@ public class SharedToolsTests
         reporter.SmtpServer = "127.0.0.1";
         reporter.EmailUserName = "courier";
         reporter.EmailTo = "support@example.org";
+        reporter.EmailPort = 2525;
         reporter.submitLog("mailed error", Constants.LOGSIMPLE);
         server.Join(10000);
         smtp.Stop();
         Assert.Contains("mailed error", received);
+
+        SharedTools.ErrorReportingTools.Processors.ReportingHandler handler = new SharedTools.ErrorReportingTools.Processors.ReportingHandler();
+        handler.SmtpServer = "127.0.0.1";
+        handler.EmailUserName = "courier";
+        handler.EmailTo = "support@example.org";
+        handler.EmailPort = 2525;
+        Assert.False(handler.sendEmailReport("nobody listens"));
     }
 
     [Fact]
@@ -199,6 +211,9 @@ public class SharedToolsTests
 
             Assert.Equal("v1", File.ReadAllText(Path.Combine(folder, "shop.mdb")));
             Assert.Equal("v2", File.ReadAllText(Path.Combine(folder, "shop.old")));
+            DatabaseMaintenance.restoreDatabase(Path.Combine(folder, "shop.cdb"), true);
+            Assert.Equal("v1", File.ReadAllText(Path.Combine(folder, "shop.old")));
+            Assert.False(DatabaseMaintenance.backupDatabase(Path.Combine(folder, "missing.mdb")));
         }
         finally
         {
@@ -284,6 +299,15 @@ public class SharedToolsTests
         SharedTools.RSSTools.RSSReader.searchFor(feed(), new ArrayList(new[] { "r" }), out url, out title, new ArrayList(new[] { "[car]" }));
         Assert.Equal(new object[] { "http://c" }, url.ToArray());
         Assert.False(SharedTools.RSSTools.RSSReader.searchFor(feed(), "boat", out url, out title));
+        Assert.False(SharedTools.RSSTools.RSSReader.searchFor(feed(), new ArrayList(new[] { "red", "boat" }), out url, out title));
+        Assert.False(SharedTools.RSSTools.RSSReader.searchFor(feed(), new ArrayList(new[] { "red", "boat" }), out url, out title, new ArrayList(new[] { "[car]" })));
+
+        XmlDocument unpriced = feed();
+        unpriced.DocumentElement.FirstChild.FirstChild.InnerText = "Red bike, ask";
+        Assert.False(SharedTools.RSSTools.RSSReader.searchFor(unpriced, new ArrayList(new[] { "bike" }), out url, out title, new ArrayList(new[] { "[>100]" })));
+        Assert.Empty(url);
+        SharedTools.RSSTools.RSSReader.searchFor(unpriced, new ArrayList(new[] { "bike" }), out url, out title, new ArrayList(new[] { "[<100]" }));
+        Assert.Equal(new object[] { "http://b" }, url.ToArray());
     }
 
     [Fact]
@@ -306,6 +330,14 @@ public class SharedToolsTests
 
         Assert.Equal(2, got.Count);
         Assert.Equal("page b", got[site + "/b.html"]);
+
+        Hashtable loaded = Hashtable.Synchronized(new Hashtable());
+        crawler = new SharedTools.NetTools.WebCrawler(site + "/index.html", "test");
+        crawler.gotPage += delegate(Hashtable page) { foreach (DictionaryEntry entry in page) loaded[entry.Key] = entry.Value; };
+        typeof(SharedTools.NetTools.WebCrawler).GetMethod("Crawler_Load", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(crawler, new object[] { null, EventArgs.Empty });
+        for (int wait = 0; wait < 50 && loaded.Count < 2; wait++)
+            Thread.Sleep(100);
+        Assert.Equal(2, loaded.Count);
     }
 
     [Fact]
@@ -334,6 +366,9 @@ public class SharedToolsTests
         Assert.Contains("5551234567", phones);
         Assert.Contains("a@b.org", TextTools.extractEmailAddress("<a href=\"mailto:&#97;&#64;&#98;&#46;&#111;&#114;&#103;\">x</a>").ToArray());
         Assert.Contains("bob@example.com", TextTools.extractEmailAddress("write to bob@example.com").ToArray());
+        Assert.Equal(new object[] { "ann@example.org", "ann@example.org" }, TextTools.extractEmailAddress("<a href=\"mailto:ann@example.org\">Ann</a>").ToArray());
+        Assert.Contains("a@b.org", TextTools.extractEmailAddress("<a href=\"mailto:&#x61;@b&#46;org\">x</a>").ToArray());
+        Assert.Contains("5551234567", TextTools.extractTextNumber("Phone: 555-123-4567").ToArray());
         Assert.Equal("AB", TextTools.convertASCIItoText("&#65;&#66;"));
         Assert.Equal(new object[] { "http://example.org/a?b=1", "ftp://files.example.org/x" }, TextTools.extractURLs("see http://example.org/a?b=1 and ftp://files.example.org/x.").ToArray());
     }
@@ -364,6 +399,7 @@ public class SharedToolsTests
         Assert.Equal("ab", TextTools.TruncString("  abc ", 2));
         Assert.Equal(0, TextTools.GetDoubleFromString("n/a"));
         Assert.Equal("a<b>\"c\"&d", DatabaseHelpers.reinstateResrved(DatabaseHelpers.escapeCharacters("a<b>\"c\"&d")));
+        Assert.Equal("&apos;", DatabaseHelpers.reinstateResrved(DatabaseHelpers.escapeCharacters("&apos;")));
     }
 
     [Fact]
@@ -378,6 +414,20 @@ public class SharedToolsTests
         walker.WalkToNew("Order", "second");
         Assert.Equal("<Orders><Order ID=\"1\">first</Order><Order>second</Order></Orders>", walker.document.OuterXml);
         Assert.Equal("second", SharedTools.XMLTools.SmartXmlWalker.GetNodeValue(walker.document, "/Orders/Order[2]/text()"));
+
+        walker = new SharedTools.XMLTools.SmartXmlWalker("Orders");
+        walker.WalkTo("o:Order", "urn:orders").WalkTo("o:Line", "urn:orders");
+        walker.StepBack();
+        walker.WalkTo("o:Order", "urn:orders").WalkTo("o:Line");
+        walker.StepBack();
+        walker.WalkTo("Note", "urn:notes");
+        walker.StepBack();
+        walker.WalkTo("Note", "urn:notes");
+        Assert.Equal("<Orders><o:Order xmlns:o=\"urn:orders\"><o:Line /></o:Order><Note xmlns=\"urn:notes\" /></Orders>", walker.document.OuterXml);
+
+        walker = new SharedTools.XMLTools.SmartXmlWalker();
+        SharedTools.XMLTools.SmartXmlWalker.WalkThroughXmlReader(XmlReader.Create(new StringReader("<p>Call <b>now</b> please</p>")), walker);
+        Assert.Equal("<p>Call <b>now</b> please</p>", walker.document.OuterXml);
     }
 
     [Fact]
@@ -386,6 +436,8 @@ public class SharedToolsTests
         SharedTools.SMSTools.SMSLibrary.cellSMS.Clear();
         SharedTools.SMSTools.SMSLibrary.setupSMS();
         Assert.Equal("@mobile.att.net", SharedTools.SMSTools.SMSLibrary.cellSMS["AT&T PCS"]);
+        foreach (string gateway in SharedTools.SMSTools.SMSLibrary.cellSMS.Values)
+            Assert.Matches("^[^@ ]*@[^@ ]+$", gateway);
     }
 
     [Fact]
@@ -402,6 +454,11 @@ public class SharedToolsTests
         while (DateTime.Now < end)
             Application.DoEvents();
         Assert.Equal(new object[] { 7, 7 }, fired.ToArray());
+        timer.startTimer();
+        end = DateTime.Now.AddSeconds(3);
+        while (DateTime.Now < end)
+            Application.DoEvents();
+        Assert.Equal(new object[] { 7, 7, 7, 7 }, fired.ToArray());
 
         SharedTools.FormTools.Fader fader = new SharedTools.FormTools.Fader();
         fader.Frm = new Form();
@@ -411,6 +468,7 @@ public class SharedToolsTests
             Application.DoEvents();
         Assert.True(fader.frm.Visible);
         Assert.True(fader.frm.Opacity > 0.9);
+        Assert.True(fader.fadeComplete);
         fader.frm.Close();
     }
 }

@@ -81,8 +81,8 @@ namespace SharedTools.Cryptographytools
             MemoryStream ms = new MemoryStream();
             CryptoStream cs = new CryptoStream(ms, m_encryptor, CryptoStreamMode.Write);
 
-            // Encrypt the secret message.
-            ASCIIEncoding encoding = new ASCIIEncoding();
+            // Encrypt the secret message; UTF-8 keeps any character and reads ASCII text as before.
+            UTF8Encoding encoding = new UTF8Encoding();
             byte[] plaintext = encoding.GetBytes(input);
             cs.Write(plaintext, 0, plaintext.Length);
             cs.FlushFinalBlock();
@@ -98,9 +98,11 @@ namespace SharedTools.Cryptographytools
         public string Decrypt(string input) {
             // Holder for the result.
             string returnval = "";
-            // Convert our input into ascii character codes
-            ASCIIEncoding encoding = new ASCIIEncoding();
+            // Convert our input into UTF-8 character codes
+            UTF8Encoding encoding = new UTF8Encoding();
             byte[] encrypted = ByteStringArrayToArrayOfBytes(input);
+            if (encrypted == null)
+                throw new FormatException("Not a string of hexadecimal byte pairs: " + input);
             // Create the memory stream.
             MemoryStream ms = new MemoryStream(encrypted);
             // Create the crypto stream.
@@ -108,8 +110,11 @@ namespace SharedTools.Cryptographytools
 
             // Decrypt the buffer into the destination string.
             byte[] plaintext = new byte[encrypted.Length];
-            // Padding makes the cipher text longer than the plain text: keep only what was read.
-            int read = cs.Read(plaintext, 0, plaintext.Length);
+            // Padding makes the cipher text longer than the plain text: read to the end and keep
+            // only what was read.
+            int read = 0, got;
+            while ((got = cs.Read(plaintext, read, plaintext.Length - read)) > 0)
+                read += got;
             returnval = encoding.GetString(plaintext, 0, read);
             return returnval;
         }

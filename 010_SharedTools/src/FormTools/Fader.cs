@@ -35,8 +35,8 @@ namespace SharedTools.FormTools
             frm.Show();
             frm.BringToFront();
             Step = steps;
-            // Each call starts a new timer; an earlier timer is never stopped here and keeps its
-            // Tick handler.
+            // Each call starts a new timer; an earlier one is stopped and released first.
+            time.Dispose();
             time = new Timer();
             time.Interval = interval;
             time.Tick += Timer_Tick;
@@ -48,7 +48,7 @@ namespace SharedTools.FormTools
         private void Timer_Tick(object sender, System.EventArgs e)
         {
             // Opacity is compared exactly with 1.0. The steps add up to values near 1, which the
-            // form rounds, and fadeComplete is never set.
+            // form rounds, and fadeComplete is set once it is reached.
             if (frm.Opacity != 1.0)
             {
                 frm.Opacity += Step;
@@ -56,6 +56,7 @@ namespace SharedTools.FormTools
             else
             {
                 time.Stop();
+                fadeComplete = true;
             }
         }
 

@@ -6,18 +6,20 @@ namespace SharedTools.NetTools
 {
     public static class EmailTools
     {
-        public static void sendEmail(string reply, string address, string subject, string message, string smtpServer, string username, string password)
+        public static bool sendEmail(string reply, string address, string subject, string message, string smtpServer, string username, string password, int port = 25)
         {
-            MailMessage mm = new MailMessage(reply, address, subject, message);
-            SmtpClient smtp = new SmtpClient(smtpServer);
-            // Credentials are set on every send; a send failure is swallowed, so callers get no
-            // error.
-            smtp.Credentials = new NetworkCredential(username, password);
-            try
+            using (MailMessage mm = new MailMessage(reply, address, subject, message))
+            using (SmtpClient smtp = new SmtpClient(smtpServer, port))
             {
-                smtp.Send(mm);
+                // Credentials are set on every send; a send failure returns false.
+                smtp.Credentials = new NetworkCredential(username, password);
+                try
+                {
+                    smtp.Send(mm);
+                }
+                catch (Exception e) { return false; }
             }
-            catch (Exception e) { }
+            return true;
         }
     }
 }

@@ -22,6 +22,7 @@ namespace SharedTools.NetTools
         {
             crawledLinks.Clear();
             linksToCrawl.Clear();
+            linksToCrawl.Add(baseurl);
             // Crawling runs on a separate thread, so both lists are touched off the thread that
             // cleared them.
             System.Threading.Thread t = new System.Threading.Thread(new System.Threading.ThreadStart(this.startCrawl));

@@ -99,7 +99,6 @@ namespace SharedTools.RSSTools
                                 {
                                     if (node2.InnerText.ToLower().Contains(s.ToLower()))
                                     {
-                                        result = true;
                                         give = true;
                                     }
                                     else
@@ -110,6 +109,7 @@ namespace SharedTools.RSSTools
                                 }
                                 if (give)
                                 {
+                                    result = true;
                                     foreach (XmlNode node3 in node1.ChildNodes)
                                     {
                                         if (node3.Name == "link")
@@ -176,26 +176,25 @@ namespace SharedTools.RSSTools
                                                 // containing ">" takes this branch. The price is the
                                                 // first "$digits" in the title. For example, title
                                                 // "Bike $250" with tag "[>100]" gives 250 > 100, so
-                                                // the item is taken. int.Parse throws
-                                                // FormatException when the title has no "$" followed
-                                                // by digits, or the tag has no digits after ">".
+                                                // the item is taken. A title with no "$digits" has
+                                                // no price and does not pass a price tag; int.Parse
+                                                // throws FormatException when the tag has no digits
+                                                // after ">".
                                                 if (System.Text.RegularExpressions.Regex.Match(cond.Substring(1, cond.Length - 2), ">[0-9]*").Success)
                                                 {
-                                                    int pvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value);
+                                                    int pvalue;
                                                     int cvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(cond, @">([0-9]*)").Groups[1].Value);
-                                                    if (pvalue > cvalue)
+                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue > cvalue)
                                                     {
-                                                        result = true;
                                                         take = true;
                                                     }
                                                 }
                                                 else if (System.Text.RegularExpressions.Regex.Match(cond.Substring(1, cond.Length - 2), "<[0-9]*").Success)
                                                 {
-                                                    int pvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value);
+                                                    int pvalue;
                                                     int cvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(cond, @"<([0-9]*)").Groups[1].Value);
-                                                    if (pvalue < cvalue)
+                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue < cvalue)
                                                     {
-                                                        result = true;
                                                         take = true;
                                                     }
                                                 }
@@ -207,7 +206,6 @@ namespace SharedTools.RSSTools
                                                     // case-insensitive.
                                                     if (System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), cond.Substring(1, cond.Length - 2)).Success)
                                                     {
-                                                        result = true;
                                                         take = true;
                                                     }
 
@@ -217,7 +215,6 @@ namespace SharedTools.RSSTools
                                         }
                                         else
                                         {
-                                            result = true;
                                             take = true;
                                         }
 
@@ -230,6 +227,7 @@ namespace SharedTools.RSSTools
                                 }
                                 if (take)
                                 {
+                                    result = true;
                                     foreach (XmlNode node3 in node1.ChildNodes)
                                     {
                                         if (node3.Name == "link")
@@ -272,12 +270,12 @@ namespace SharedTools.RSSTools
                 xmlWriter.Formatting = System.Xml.Formatting.Indented;
 
                 HttpWebRequest objRequest = (HttpWebRequest)HttpWebRequest.Create(rssURL);
-                WebResponse objResponse = objRequest.GetResponse();
-
-                Stream streamResponse = objResponse.GetResponseStream();
-                StreamReader objReader = new StreamReader(streamResponse);
-
-                content = objReader.ReadToEnd();
+                using (WebResponse objResponse = objRequest.GetResponse())
+                using (Stream streamResponse = objResponse.GetResponseStream())
+                using (StreamReader objReader = new StreamReader(streamResponse))
+                {
+                    content = objReader.ReadToEnd();
+                }
                 result.LoadXml(content);
             }
             catch (Exception)

@@ -166,17 +166,14 @@ namespace SharedTools.SMSTools
             cellSMS.Add("PageNet Canada ", "@pagegate.pagenet.ca");
             cellSMS.Add("PageOne NorthWest ", "@page1nw.com");
             cellSMS.Add("PCS One ", "@pcsone.net");
-            // This value holds extra text after the domain rather than only a domain. Code that
-            // builds an address from it gets that text as well.
-            cellSMS.Add("Personal Communication ", "@pcom.ru (number in subject line)");
+            // The number goes in the subject line of a message to this address.
+            cellSMS.Add("Personal Communication ", "@pcom.ru");
             cellSMS.Add("Pioneer / Enid Cellular ", "@msg.pioneerenidcellular.com");
             cellSMS.Add("PlusGSM ", "@text.plusgsm.pl");
             cellSMS.Add("Pondicherry BPL ", "@bplmobile.com");
             cellSMS.Add("Powertel ", "@voicestream.net");
             cellSMS.Add("Price Communications ", "@mobilecell1se.com");
-            // This value holds two "@" characters. Appending a number to it does not give a single
-            // well-formed address.
-            cellSMS.Add("Primco ", "@primeco@textmsg.com");
+            cellSMS.Add("Primco ", "@primeco.textmsg.com");
             cellSMS.Add("Primtel ", "@sms.primtel.ru");
             cellSMS.Add("Public Service Cellular ", "@sms.pscel.com");
             cellSMS.Add("Qualcomm ", "@pager.qualcomm.com");

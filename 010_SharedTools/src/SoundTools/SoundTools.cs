@@ -9,8 +9,9 @@ namespace SharedTools.SoundTools
         public static ArrayList getSounds()
         {
             ArrayList sounds = new ArrayList();
-            // Throws if the fixed media folder is missing, before the application folder is read.
-            string[] ss = Directory.GetFileSystemEntries(@"c:\windows\media", "*.wav");
+            // The media folder of the Windows folder, wherever Windows is installed. Throws if it is
+            // missing, before the application folder is read.
+            string[] ss = Directory.GetFileSystemEntries(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Windows), "media"), "*.wav");
             for (int i = 0; i < ss.Length; i++)
             {
                 sounds.Add(ss[i]);

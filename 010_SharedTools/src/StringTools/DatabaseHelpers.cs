@@ -48,11 +48,11 @@ namespace SharedTools.StringTools {
             //>
             text = Regex.Replace(text, "&gt;", ">");
 
-            //&
-            text = Regex.Replace(text, "&amp;", "&");
             //'
             text = Regex.Replace(text, "&apos;", "'");
             text = Regex.Replace(text, "&apos;", "''");
+            //& last, so an escaped entity such as "&amp;apos;" comes back as "&apos;"
+            text = Regex.Replace(text, "&amp;", "&");
             return text;
         }
 

@@ -51,18 +51,17 @@ namespace SharedTools.StringTools
         {
             // Every pass lowercases the whole page, so the returned text is always lowercase, even
             // where no number word occurs.
-            page = Regex.Replace(page.ToLower(), "one", "1");
-            // Words are replaced as plain substrings in this order, so "someone" becomes "some1"
-            // and "eighteen" becomes "8een".
-            page = Regex.Replace(page.ToLower(), "two", "2");
-            page = Regex.Replace(page.ToLower(), "three", "3");
-            page = Regex.Replace(page.ToLower(), "four", "4");
-            page = Regex.Replace(page.ToLower(), "five", "5");
-            page = Regex.Replace(page.ToLower(), "six", "6");
-            page = Regex.Replace(page.ToLower(), "seven", "7");
-            page = Regex.Replace(page.ToLower(), "eight", "8");
-            page = Regex.Replace(page.ToLower(), "nine", "9");
-            page = Regex.Replace(page.ToLower(), "zero", "0");
+            page = Regex.Replace(page.ToLower(), @"\bone\b", "1");
+            // Only whole words are replaced, so "phone" and "eighteen" stay as they are.
+            page = Regex.Replace(page.ToLower(), @"\btwo\b", "2");
+            page = Regex.Replace(page.ToLower(), @"\bthree\b", "3");
+            page = Regex.Replace(page.ToLower(), @"\bfour\b", "4");
+            page = Regex.Replace(page.ToLower(), @"\bfive\b", "5");
+            page = Regex.Replace(page.ToLower(), @"\bsix\b", "6");
+            page = Regex.Replace(page.ToLower(), @"\bseven\b", "7");
+            page = Regex.Replace(page.ToLower(), @"\beight\b", "8");
+            page = Regex.Replace(page.ToLower(), @"\bnine\b", "9");
+            page = Regex.Replace(page.ToLower(), @"\bzero\b", "0");
 
             return page;
         }
@@ -90,9 +89,12 @@ namespace SharedTools.StringTools
                 numbers.Add(match.Groups[1].Value);
             //Second group; (Finds each individual line, removes and non-numerical values, and counts their string length to find a value of 10)
 
-            RichTextBox rtb = new RichTextBox();
-            rtb.Text = page;
-            string[] lines = rtb.Lines;
+            string[] lines;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Text = page;
+                lines = rtb.Lines;
+            }
 
 
             foreach (string line in lines)
@@ -160,27 +162,23 @@ namespace SharedTools.StringTools
         ///<returns>Returns a string with text values replaced with the text values</returns>
         public static string convertASCIItoText(string c)
         {
-            string s = string.Empty;
+            string s = c;
 
             // The buffer is sized by the input length, so it is always at least as large as the
             // number of "&#...;" matches.
             byte[] letterBytes = new byte[c.Length];
             string[] spl = new string[c.Length];
 
-            //Compress cc into the bytes variable
+            //Replace each reference by its character; the text around the references is kept
             MatchCollection m = Regex.Matches(c, "&#(.*?);");
             for (int i = 0; i < m.Count; i++)
             {
-                // byte.Parse throws for hex forms such as "&#x48;" or for values above 255, and
-                // that exception escapes this method.
-                letterBytes[i] = byte.Parse(m[i].Groups[1].Value);
+                // A hexadecimal form such as "&#x48;" is read in base 16. byte.Parse throws for
+                // values above 255, and that exception escapes this method.
+                string code = m[i].Groups[1].Value;
+                letterBytes[i] = code.StartsWith("x", StringComparison.OrdinalIgnoreCase) ? Convert.ToByte(code.Substring(1), 16) : byte.Parse(code);
+                s = s.Replace(m[i].Value, ((char)letterBytes[i]).ToString());
             }
-
-            //Convert the compressed byte back into the email value.... 
-            s = Encoding.ASCII.GetString(letterBytes, 0, letterBytes.Length);
-            // The unused buffer tail is zero bytes; this keeps only the text before the first
-            // zero. If every slot is filled there is no zero and the result is empty.
-            s = Regex.Match(s, @"^(.*?)\" + Convert.ToChar(0)).Groups[1].Value; //Regexes out the hidden chars EOS
 
             return s;
         }

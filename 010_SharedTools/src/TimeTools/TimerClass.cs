@@ -57,6 +57,9 @@ namespace SharedTools.TimeTools {
         /// </summary>
         public void startTimer() {
             timer.Interval = timerLength * 600;
+            // A restart counts its firings afresh and keeps a single handler.
+            fired = 0;
+            timer.Tick -= new EventHandler(timer_Tick);
             timer.Tick += new EventHandler(timer_Tick);
             timer.Start();
         }

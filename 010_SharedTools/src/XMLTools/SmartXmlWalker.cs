@@ -160,8 +160,9 @@ namespace SharedTools.XMLTools
             Debug.Assert(name != "", "Name parameter is empty", "Can't find or create an element with an empty name!");
 
             XmlElement a = null;
-            // The returned walker shares the same document, but it gets its own namespace manager.
+            // The returned walker shares the same document and the same namespace manager.
             SmartXmlWalker w = new SmartXmlWalker(m_rootDoc);
+            w.m_namespaceManager = m_namespaceManager;
             // get name without prefix
             string strippedName = name;
             string prefix = "";
@@ -185,9 +186,10 @@ namespace SharedTools.XMLTools
                 m_namespaceManager.AddNamespace(prefix, namespaceURI);
             }
 
-            // try to find the node by name
+            // try to find the node by name; XPath has no default namespace, so an unprefixed name
+            // in a namespace is looked up by its local name and namespace URI.
             if (null != m_currentElement)
-                a = (XmlElement)m_currentElement.SelectSingleNode(name, m_namespaceManager);
+                a = (prefix == "" && ns != "") ? m_currentElement[strippedName, ns] : (XmlElement)m_currentElement.SelectSingleNode(name, m_namespaceManager);
 
             if (null == a)   //When null create the element.
             {
@@ -224,6 +226,7 @@ namespace SharedTools.XMLTools
 
             XmlElement a = null;
             SmartXmlWalker w = new SmartXmlWalker(m_rootDoc);
+            w.m_namespaceManager = m_namespaceManager;
             // get name without prefix
             string strippedName = name;
             string prefix = "";
@@ -474,8 +477,8 @@ namespace SharedTools.XMLTools
                 }
                 else if (reader.NodeType == XmlNodeType.Text)
                 {
-                    //Set text
-                    walker.Value = reader.Value;
+                    //Add the text after what the element already holds
+                    walker.currentElement.AppendChild(walker.document.CreateTextNode(reader.Value));
 
                 }
 

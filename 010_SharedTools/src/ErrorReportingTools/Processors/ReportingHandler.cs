@@ -48,8 +48,8 @@ namespace SharedTools.ErrorReportingTools.Processors
 
         /// <summary>
         /// Checks the settings in the order username, SMTP server, recipient, and the first blank
-        /// one sends the report to the local log instead. It returns true only when the email path
-        /// is taken. It returns false after a fallback even if the log write succeeded.
+        /// one sends the report to the local log instead. It returns true only when the email is
+        /// sent. It returns false after a fallback even if the log write succeeded.
         /// </summary>
         public bool sendEmailReport(string errorReport)
         {
@@ -75,10 +75,7 @@ namespace SharedTools.ErrorReportingTools.Processors
             {
 
                 //All configurations are valid, send email report.
-                EmailTools.sendEmail(emailTo, emailTo, "Error Report", errorReport, smtpServer, emailUserName, emailPassword);
-
-
-                return true;
+                return EmailTools.sendEmail(emailTo, emailTo, "Error Report", errorReport, smtpServer, emailUserName, emailPassword, emailPort);
             }
 
 

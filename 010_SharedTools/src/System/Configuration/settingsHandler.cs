@@ -25,13 +25,14 @@ namespace System.Configuration {
             catch (Exception e) {
 
             }
-            string query = "UPDATE Settings SET " + quoteIdentifier(key) + " = '" + escapeCharacters(value) + "' WHERE ID = 0";
+            string query = "UPDATE Settings SET " + quoteIdentifier(key) + " = @p0 WHERE ID = 0";
 
             try {
-                dbConnector.nonQuery(query);
+                dbConnector.nonQueryParams(query, value);
             }
             catch (Exception e) {
-
+                dbConnector.disconnect();
+                throw;
             }
             try {
                 dbConnector.disconnect();
@@ -61,7 +62,8 @@ namespace System.Configuration {
                 dbConnector.query(query, out returnValues);
             }
             catch (Exception e) {
-
+                dbConnector.disconnect();
+                throw;
             }
             try {
                 dbConnector.disconnect();
@@ -102,7 +104,8 @@ namespace System.Configuration {
                 dbConnector.query(query, out returnValues);
             }
             catch (Exception e) {
-
+                dbConnector.disconnect();
+                throw;
             }
 
 
