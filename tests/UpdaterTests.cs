@@ -39,7 +39,10 @@ public class UpdaterTests
         foreach (string file in new[] { Installed, Marker, Path.Combine(Store, "TestAddon.dll"), "/VendorFiles/TestAddon.dll" })
             File.Delete(file);
         addon("1.0.0.0", Installed);
+        // A native DLL beside the program has no assembly version and is passed over.
+        File.WriteAllBytes(Path.Combine(Install.Folder, "native.dll"), new byte[] { 0x4D, 0x5A, 0, 0 });
         Updater.Tools.Updater.checkUpdates();
+        File.Delete(Path.Combine(Install.Folder, "native.dll"));
         Assert.Equal("1.0.0.0", Install.value(Updater.Logic.DatabaseConstants.databaseConnectionString, "SELECT Version FROM Files WHERE File = 'TestAddon.dll'"));
 
         // The same version on offer changes nothing.
@@ -54,12 +57,34 @@ public class UpdaterTests
         Assert.Equal("1.0.0.0", AssemblyName.GetAssemblyName(Installed).Version.ToString());
 
         Updater.Tools.Updater.processUpdates();
+        Assert.Equal("0", Install.value(Updater.Logic.DatabaseConstants.databaseConnectionString, "SELECT COUNT(*) FROM Upgrade"));
         Updater.Tools.Updater.checkUpdates();
 
         Assert.Equal("2.0.0.0", AssemblyName.GetAssemblyName(Installed).Version.ToString());
         Assert.Equal("2.0.0.0", File.ReadAllText(Marker));
         Assert.Equal("2.0.0.0", Install.value(Updater.Logic.DatabaseConstants.databaseConnectionString, "SELECT Version FROM Files WHERE File = 'TestAddon.dll'"));
         File.Delete(Installed);
+    }
+
+    [Fact]
+    public void A_failed_download_or_install_keeps_no_lost_upgrade()
+    {
+        Install.fresh();
+        Updater.Tools.Updater.file missing = new Updater.Tools.Updater.file();
+        missing.filename = "missing.dll";
+        missing.downloadLocation = "ftp://vendor:vendor@127.0.0.1:2121/updates.vendor.example/missing.dll";
+        missing.fileToUpdate = Path.Combine(Install.Folder, "missing.dll");
+        missing.restartRequired = missing.executeRequired = "0";
+        typeof(Updater.Tools.Updater).GetMethod("downloadNewFiles", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new System.Collections.ArrayList { missing } });
+        Assert.Equal("0", Install.value(Updater.Logic.DatabaseConstants.databaseConnectionString, "SELECT COUNT(*) FROM Upgrade"));
+
+        string downloaded = Path.Combine(Install.Folder, "downloaded.dll");
+        File.WriteAllText(downloaded, "new");
+        Install.run(Updater.Logic.DatabaseConstants.databaseConnectionString, "INSERT INTO Upgrade (ModuleFile, TempFile, RestartNow, ExecuteNow, SystemFile) VALUES (@p0, @p1, 0, 0, 0)",
+            Path.Combine(Install.Folder, "no-such-folder/module.dll"), downloaded);
+        Updater.Tools.Updater.processUpdates();
+        Assert.Equal("1", Install.value(Updater.Logic.DatabaseConstants.databaseConnectionString, "SELECT COUNT(*) FROM Upgrade"));
+        File.Delete(downloaded);
     }
 
     [Fact]
@@ -71,10 +96,11 @@ public class UpdaterTests
         string target = Path.Combine(Install.Folder, "module.bin");
         ProgressBar progress = new ProgressBar();
         StatusHelper status = new StatusHelper(progress, null, null, null);
+        status.SetCurrentProgressLimit(20000);
 
         Assert.True(CourierModuleInstaller.Tools.Downloader.downloadfile(status, "ftp://vendor:vendor@127.0.0.1:2121/updates.vendor.example/module.bin", target));
         Assert.Equal(data, File.ReadAllBytes(target));
-        Assert.True(progress.Value > 0);
+        Assert.Equal(10000, progress.Value);
 
         Assert.False(CourierModuleInstaller.Tools.Downloader.downloadfile(status, "ftp://vendor:vendor@127.0.0.1:2121/updates.vendor.example/missing.bin", target));
     }

@@ -82,34 +82,37 @@ namespace Updater.Tools
                         string strPassword = Regex.Match(f.downloadLocation, @"ftp://(.*?):(.*?)@").Groups[2].Value;
                         request.Credentials = new NetworkCredential(strUserName, strPassword);
 
-                        FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-
-                        Stream responseStream = response.GetResponseStream();
-                        if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + "\\VendorFiles\\"))
+                        using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                        using (Stream responseStream = response.GetResponseStream())
                         {
-                            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + "\\VendorFiles\\");
+                            if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + "\\VendorFiles\\"))
+                            {
+                                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + "\\VendorFiles\\");
+                            }
+
+                            using (FileStream fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\VendorFiles\\" + f.filename, FileMode.Create))
+                            {
+                                int bufferSize = 2047;
+                                int readCount;
+                                byte[] buffer = new byte[bufferSize];
+
+                                do
+                                {
+                                    readCount = responseStream.Read(buffer, 0, buffer.Length);
+                                    fs.Write(buffer, 0, readCount);
+                                } while (readCount != 0);
+
+                                responseStream.Close();
+                                fs.Flush();
+                                fs.Close();
+                                response.Close();
+                            }
                         }
-
-                        FileStream fs = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\VendorFiles\\" + f.filename, FileMode.Create);
-
-                        int bufferSize = 2047;
-                        int readCount;
-                        byte[] buffer = new byte[bufferSize];
-
-                        do
-                        {
-                            readCount = responseStream.Read(buffer, 0, buffer.Length);
-                            fs.Write(buffer, 0, readCount);
-                        } while (readCount != 0);
-
-                        responseStream.Close();
-                        fs.Flush();
-                        fs.Close();
-                        response.Close();
 
                     }
                 }
-                catch (Exception ) {  }
+                // A failed download records no upgrade; the next check tries it again.
+                catch (Exception ) { continue; }
                 DatabaseConnector db = new DatabaseConnector(DatabaseConstants.databaseConnectionString);
                 db.connect();
                 bool exeRequried = false;
@@ -283,11 +286,13 @@ namespace Updater.Tools
                     catch
                     { }
 
+                    // An upgrade whose file could not be copied stays for the next start.
+                    if (!File.Exists(entry[DatabaseConstants.UPGRADE_TEMPFILE]))
+                        db.nonQueryParams("DELETE FROM Upgrade WHERE ID = @p0", entry[DatabaseConstants.UPGRADE_ID]);
                 }
 
             }
 
-            db.nonQuery("DELETE FROM Upgrade");
             db.disconnect();
 
             if (setupFile != string.Empty)
@@ -405,8 +410,10 @@ namespace Updater.Tools
             db.connect();
             foreach (string file in fileList)
             {
-                // check each file to ensure correct version.
-                AssemblyName Assem = System.Reflection.AssemblyName.GetAssemblyName(file);
+                // check each file to ensure correct version; a native file has none and is skipped.
+                AssemblyName Assem;
+                try { Assem = System.Reflection.AssemblyName.GetAssemblyName(file); }
+                catch (BadImageFormatException) { continue; }
 
                 ArrayList foundFile = new ArrayList();
                 db.query("SELECT Version FROM Files WHERE File = '" + escapeSql(Path.GetFileName(file)) + "'", out foundFile);

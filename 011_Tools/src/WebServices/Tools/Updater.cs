@@ -11,8 +11,9 @@ namespace WebServices.Tools
     {
         public static void updateFile( string downloadLocation )
         {
-            downloadFile( downloadLocation );
-            uploadFile( downloadLocation );
+            // Only a file that was downloaded is uploaded.
+            if ( downloadFile( downloadLocation ) )
+                uploadFile( downloadLocation );
         }
         
         private static void uploadFile( string file )
@@ -35,9 +36,10 @@ namespace WebServices.Tools
                         FTPPassword = (string)configKey.GetValue( "FTPPassword" );
                     }
                     catch { }
+                    configKey.Close();
                 }
 
-                if ( FTPAddress != string.Empty && WebServiceFolder != string.Empty && FTPUSER != string.Empty && FTPPassword != string.Empty )
+                if ( !string.IsNullOrEmpty( FTPAddress ) && !string.IsNullOrEmpty( WebServiceFolder ) && !string.IsNullOrEmpty( FTPUSER ) && !string.IsNullOrEmpty( FTPPassword ) )
                 {
                     FtpClient transferer = new FtpClient();
                     FtpSettings settings = new FtpSettings();
@@ -54,7 +56,7 @@ namespace WebServices.Tools
             catch { }
         }
 
-        private static void downloadFile(string file)
+        private static bool downloadFile(string file)
         {
             try
             {
@@ -69,36 +71,39 @@ namespace WebServices.Tools
 
                     requestFileDownload.Credentials = new NetworkCredential(FTPUserName, FTPPassword);
 
-                    FtpWebResponse responseFileDownload = (FtpWebResponse)requestFileDownload.GetResponse();
-
-                    Stream responseStream = responseFileDownload.GetResponseStream();
-
-                    if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\"))
+                    using (FtpWebResponse responseFileDownload = (FtpWebResponse)requestFileDownload.GetResponse())
+                    using (Stream responseStream = responseFileDownload.GetResponseStream())
                     {
-                        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\");
+                        if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\"))
+                        {
+                            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\");
+                        }
+                        using (FileStream writeStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\" + Path.GetFileName(file), FileMode.Create))
+                        {
+                            int Length = 2047;
+                            Byte[] buffer = new Byte[Length];
+                            int bytesRead = 0;
+
+                            do
+                            {
+                                // Read from the file stream 2kb at a time
+                                bytesRead = responseStream.Read(buffer, 0, Length);
+
+                                // Write contents to the local file
+                                writeStream.Write(buffer, 0, bytesRead);
+                            } while (bytesRead != 0);
+
+                            responseStream.Close();
+                            writeStream.Flush();
+                            writeStream.Close();
+                            responseFileDownload.Close();
+                        }
                     }
-                    FileStream writeStream = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\DeepthoughtSoftware\" + Path.GetFileName(file), FileMode.Create);
-
-                    int Length = 2047;
-                    Byte[] buffer = new Byte[Length];
-                    int bytesRead = 0;
-
-                    do
-                    {
-                        // Read from the file stream 2kb at a time
-                        bytesRead = responseStream.Read(buffer, 0, Length);
-
-                        // Write contents to the local file
-                        writeStream.Write(buffer, 0, bytesRead);
-                    } while (bytesRead != 0);
-
-                    responseStream.Close();
-                    writeStream.Flush();
-                    writeStream.Close();
-                    responseFileDownload.Close();
+                    return true;
                 }
             }
             catch (Exception) { }
+            return false;
         }
     }
 }
