@@ -28,10 +28,25 @@ public class AddonTests
         window.Show();
         DataGridView grid = (DataGridView)field(window, "dataGridView1");
         DataGridViewRow mapping = new DataGridViewRow();
-        mapping.CreateCells(grid, "Description2", "Name");
+        mapping.CreateCells(grid, "Description1", "Name");
         int row = grid.Rows.Add(mapping);
         call(window, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(1, row));
+        grid.Rows[row].Cells["AccountingField"].Value = "Description2";
+        call(window, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(0, row));
+
+        // A half-filled row is never saved; removing it leaves the rows below it mapped.
+        DataGridViewRow half = new DataGridViewRow();
+        half.CreateCells(grid, "Price", null);
+        int unsaved = grid.Rows.Add(half);
+        call(window, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(0, unsaved));
+        DataGridViewRow model = new DataGridViewRow();
+        model.CreateCells(grid, "Item Number", "Model");
+        call(window, "dataGridView1_CellEndEdit", grid, new DataGridViewCellEventArgs(1, grid.Rows.Add(model)));
+        grid.Rows.RemoveAt(unsaved);
+        Assert.Equal("Model", Install.value(Install.Host, "SELECT MappedTo FROM FieldRemapper WHERE FieldID = 'Item Number'"));
+        grid.Rows.RemoveAt(unsaved);
         window.Hide();
+        Assert.Equal("0", Install.value(Install.Host, "SELECT COUNT(*) FROM FieldRemapper WHERE FieldID IN ('Description1', 'Item Number')"));
         Assert.Equal("Name", Install.value(Install.Host, "SELECT MappedTo FROM FieldRemapper WHERE FieldID = 'Description2'"));
         Assert.Equal("True", Install.value(Install.Host, "SELECT MappedTo FROM FieldRemapper WHERE FieldID = 'Enabled'"));
 

@@ -147,125 +147,129 @@ namespace CourierAddons
             DatabaseConnector db = new DatabaseConnector(DatabaseConstants.databaseConnectionString);
 
             db.connect();
-
-            ArrayList enabled = new ArrayList();
-            db.query("SELECT MappedTo FROM FieldRemapper WHERE FieldID = 'Enabled'", out enabled);
+            try
+            {
+                ArrayList enabled = new ArrayList();
+                db.query("SELECT MappedTo FROM FieldRemapper WHERE FieldID = 'Enabled'", out enabled);
 
             
-            // Only the exact string "True" turns mapping on.
-            if(((string[])enabled[0])[0] == "True")
-            {
-                //Enabled
-                ArrayList mappedFields = new ArrayList();
-                // Each rec is (accounting field, shop field). rec[0] picks the source value
-                // through getMapValue and rec[1] picks the item property to overwrite.
-                db.query("SELECT FieldID, MappedTo FROM FieldRemapper WHERE FieldID <> 'Enabled'", out mappedFields);
-
-
-                foreach (ItemRecord item in itemUpdateList)
+                // Only the exact string "True" turns mapping on.
+                if(((string[])enabled[0])[0] == "True")
                 {
-                    foreach (string[] rec in mappedFields)
+                    //Enabled
+                    ArrayList mappedFields = new ArrayList();
+                    // Each rec is (accounting field, shop field). rec[0] picks the source value
+                    // through getMapValue and rec[1] picks the item property to overwrite.
+                    db.query("SELECT FieldID, MappedTo FROM FieldRemapper WHERE FieldID <> 'Enabled'", out mappedFields);
+
+
+                    foreach (ItemRecord item in itemUpdateList)
                     {
-                        //QBPOS
-                        if (ModuleManager.ModuleProcessor.accountingModule.AccountingModuleName == "QuickBooks Point of Sale")
+                        foreach (string[] rec in mappedFields)
                         {
-                            // A shop field name with no case here is ignored.
-                            switch (rec[1])
+                            //QBPOS
+                            if (ModuleManager.ModuleProcessor.accountingModule.AccountingModuleName == "QuickBooks Point of Sale")
                             {
-                                case "Shopping Cart ID":
-                                    item.Id = getMapValue(rec[0], item);
-                                    break;
-                                case "Accounting Package ID":
-                                    item.Id = getMapValue(rec[0], item);
-                                    break;
-                                case "Model":
-                                    item.Model = getMapValue(rec[0], item);
-                                    break;
-                                case "Item Number":
-                                    item.ItemNumber = getMapValue(rec[0], item);
-                                    break;
-                                case "Name":
-                                    item.Name = getMapValue(rec[0], item);
-                                    break;
-                                case "Product Page URL":
-                                    item.ProductPageURL = getMapValue(rec[0], item);
-                                    break;
-                                case "Full Description":
-                                    item.FullDescription = getMapValue(rec[0], item);
-                                    break;
-                                case "Price":
-                                    // Numeric targets parse the text from getMapValue in the
-                                    // current culture, matching Price.ToString. An unknown source
-                                    // field yields an empty string, which makes Parse throw and
-                                    // ends onSync.
-                                    item.Price = Double.Parse(getMapValue(rec[0], item));
-                                    break;
-                                case "Department Name":
-                                    item.CategoryCode = getMapValue(rec[0], item);
-                                    break;
-                                case "Vendor Name":
-                                    item.VendorID = getMapValue(rec[0], item);
-                                    break;
-                                case "Thumbnail URL":
-                                    item.ThumbnailURL = getMapValue(rec[0], item);
-                                    break;
-                                case "Image URL":
-                                    item.ImageURL = getMapValue(rec[0], item);
-                                    break;
-                                case "Weight":
-                                    item.Weight = getMapValue(rec[0], item);
-                                    break;
-                                case "Weight Measurement":
-                                    item.WeightMeasurement = getMapValue(rec[0], item);
-                                    break;
-                                case "Tax Code":
-                                    item.TaxCode = getMapValue(rec[0], item);
-                                    break;
-                                case "Long Description":
-                                    item.LongDescription = getMapValue(rec[0], item);
-                                    break;
-                                case "Width":
-                                    item.Width = getMapValue(rec[0], item);
-                                    break;
-                                case "Height":
-                                    item.Height = getMapValue(rec[0], item);
-                                    break;
-                                case "Depth":
-                                    item.Depth = getMapValue(rec[0], item);
-                                    break;
-                                case "Packing Code":
-                                    item.PackingCode = getMapValue(rec[0], item);
-                                    break;
-                                case "Quantity on Hand":
-                                    item.QuantityOnHand = Int32.Parse(getMapValue(rec[0], item));
-                                    break;
-                                case "Quantity on Order":
-                                    item.QuantityOnOrder = Int32.Parse(getMapValue(rec[0], item));
-                                    break;
-                                case "Publish Product to Web":
-                                    // Boolean.Parse accepts "True" or "False" in any case, which
-                                    // matches what bool.ToString produces.
-                                    item.PublishProduct = Boolean.Parse(getMapValue(rec[0], item));
-                                    break;
-                                case "UPC Code":
-                                    item.UpcCode = getMapValue(rec[0], item);
-                                    break;
-                                case "Alternative Lookup Code":
-                                    item.AlternativeLookupUnit = getMapValue(rec[0], item);
-                                    break;
-                                case "Time Created":
-                                    item.TimeCreated = getMapValue(rec[0], item);
-                                    break;
-                                case "Time Modified":
-                                    item.TimeModified = getMapValue(rec[0], item);
-                                    break;
+                                // A shop field name with no case here is ignored.
+                                switch (rec[1])
+                                {
+                                    case "Shopping Cart ID":
+                                        item.Id = getMapValue(rec[0], item);
+                                        break;
+                                    case "Accounting Package ID":
+                                        item.Id = getMapValue(rec[0], item);
+                                        break;
+                                    case "Model":
+                                        item.Model = getMapValue(rec[0], item);
+                                        break;
+                                    case "Item Number":
+                                        item.ItemNumber = getMapValue(rec[0], item);
+                                        break;
+                                    case "Name":
+                                        item.Name = getMapValue(rec[0], item);
+                                        break;
+                                    case "Product Page URL":
+                                        item.ProductPageURL = getMapValue(rec[0], item);
+                                        break;
+                                    case "Full Description":
+                                        item.FullDescription = getMapValue(rec[0], item);
+                                        break;
+                                    case "Price":
+                                        // Numeric targets parse the text from getMapValue in the
+                                        // current culture, matching Price.ToString. An unknown source
+                                        // field yields an empty string, which makes Parse throw and
+                                        // ends onSync.
+                                        item.Price = Double.Parse(getMapValue(rec[0], item));
+                                        break;
+                                    case "Department Name":
+                                        item.CategoryCode = getMapValue(rec[0], item);
+                                        break;
+                                    case "Vendor Name":
+                                        item.VendorID = getMapValue(rec[0], item);
+                                        break;
+                                    case "Thumbnail URL":
+                                        item.ThumbnailURL = getMapValue(rec[0], item);
+                                        break;
+                                    case "Image URL":
+                                        item.ImageURL = getMapValue(rec[0], item);
+                                        break;
+                                    case "Weight":
+                                        item.Weight = getMapValue(rec[0], item);
+                                        break;
+                                    case "Weight Measurement":
+                                        item.WeightMeasurement = getMapValue(rec[0], item);
+                                        break;
+                                    case "Tax Code":
+                                        item.TaxCode = getMapValue(rec[0], item);
+                                        break;
+                                    case "Long Description":
+                                        item.LongDescription = getMapValue(rec[0], item);
+                                        break;
+                                    case "Width":
+                                        item.Width = getMapValue(rec[0], item);
+                                        break;
+                                    case "Height":
+                                        item.Height = getMapValue(rec[0], item);
+                                        break;
+                                    case "Depth":
+                                        item.Depth = getMapValue(rec[0], item);
+                                        break;
+                                    case "Packing Code":
+                                        item.PackingCode = getMapValue(rec[0], item);
+                                        break;
+                                    case "Quantity on Hand":
+                                        item.QuantityOnHand = Int32.Parse(getMapValue(rec[0], item));
+                                        break;
+                                    case "Quantity on Order":
+                                        item.QuantityOnOrder = Int32.Parse(getMapValue(rec[0], item));
+                                        break;
+                                    case "Publish Product to Web":
+                                        // Boolean.Parse accepts "True" or "False" in any case, which
+                                        // matches what bool.ToString produces.
+                                        item.PublishProduct = Boolean.Parse(getMapValue(rec[0], item));
+                                        break;
+                                    case "UPC Code":
+                                        item.UpcCode = getMapValue(rec[0], item);
+                                        break;
+                                    case "Alternative Lookup Code":
+                                        item.AlternativeLookupUnit = getMapValue(rec[0], item);
+                                        break;
+                                    case "Time Created":
+                                        item.TimeCreated = getMapValue(rec[0], item);
+                                        break;
+                                    case "Time Modified":
+                                        item.TimeModified = getMapValue(rec[0], item);
+                                        break;
+                                }
                             }
                         }
                     }
                 }
             }
-
-            db.disconnect();
+            finally
+            {
+                db.disconnect();
+            }
 
         }
 

@@ -42,7 +42,7 @@ namespace CourierAddons.UI
 
         private void dataGridView1_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
-            // Mono's grid also removes its empty new row, which the table never held.
+            // A trailing row that was never saved, Mono's empty new row among them, has no entry.
             if (e.RowIndex >= mappingRowData.Count)
                 return;
 
@@ -50,8 +50,14 @@ namespace CourierAddons.UI
 
 
             db.connect();
-            db.nonQuery("DELETE FROM FieldRemapper WHERE FieldID = '" + escapeSql(mappingRowData[e.RowIndex].ToString()) + "'");
-            db.disconnect();
+            try
+            {
+                db.nonQuery("DELETE FROM FieldRemapper WHERE FieldID = '" + escapeSql(mappingRowData[e.RowIndex].ToString()) + "'");
+            }
+            finally
+            {
+                db.disconnect();
+            }
 
             // Removed after the delete so the index still points at the removed row. Later entries
             // shift down by one, as the grid rows do.
@@ -157,6 +163,11 @@ namespace CourierAddons.UI
             // yet.
             if ((dataGridView1.Rows[e.RowIndex].Cells["ShoppingCartField"].Value != null) && (dataGridView1.Rows[e.RowIndex].Cells["AccountingField"].Value != null))
             {
+                // The row's earlier mapping, and any other mapping of the same field, make way for
+                // this one.
+                if (e.RowIndex < mappingRowData.Count)
+                    db.nonQueryParams("DELETE FROM FieldRemapper WHERE FieldID = @p0", mappingRowData[e.RowIndex]);
+                db.nonQueryParams("DELETE FROM FieldRemapper WHERE FieldID = @p0", dataGridView1.Rows[e.RowIndex].Cells["AccountingField"].Value.ToString());
                 string insertQry = "INSERT INTO FieldRemapper (FieldID, MappedTo) Values ('" + escapeSql(dataGridView1.Rows[e.RowIndex].Cells["AccountingField"].Value.ToString()) + "', '" + escapeSql(dataGridView1.Rows[e.RowIndex].Cells["ShoppingCartField"].Value.ToString()) + "')";
 
                 if (!db.nonQuery(insertQry, true))
@@ -168,10 +179,11 @@ namespace CourierAddons.UI
                 }
                 else
                 {
-                    // Only a newly inserted FieldID is recorded. The update branch leaves
-                    // mappingRowData unchanged, so re-mapping an existing field adds no second
-                    // entry.
-                    mappingRowData.Add(dataGridView1.Rows[e.RowIndex].Cells["AccountingField"].Value.ToString());
+                    // The FieldID is recorded at the row's own index; rows above it that were never
+                    // saved hold "", which matches no table row.
+                    while (mappingRowData.Count <= e.RowIndex)
+                        mappingRowData.Add(string.Empty);
+                    mappingRowData[e.RowIndex] = dataGridView1.Rows[e.RowIndex].Cells["AccountingField"].Value.ToString();
                 }
             }
 
