@@ -123,9 +123,16 @@ namespace CourierAddons
                 InvoicesRecorded = @"<RecordInvoice><InvoiceTickerUpdate Count=""" + invoiceList.Count + @""" /></RecordInvoice>";
                 WebService ws = new WebService();
                 ws.Timeout = 5000;
-                string connectionTicket = ws.authenticate("counter", "<SERVICE_PASSWORD>");
-                string result = ws.sendRequestXML(connectionTicket, InvoicesRecorded);
-                ws.closeConnection(connectionTicket);
+                // The service account's password is a setting of Courier's config.
+                string connectionTicket = ws.authenticate("counter", System.Configuration.ConfigurationManager.AppSettings["InvoiceCounterPassword"]);
+                try
+                {
+                    string result = ws.sendRequestXML(connectionTicket, InvoicesRecorded);
+                }
+                finally
+                {
+                    ws.closeConnection(connectionTicket);
+                }
             }
             catch
             {
