@@ -29,7 +29,7 @@ namespace ModuleManager
         public static void setDataSource(BindingSource bSource)
         {
 
-            //this makes the call doversion safe
+            //this makes the call thread safe
             if (TransactionLogProcessor.transactionLog != null)
             {
                 // A control may only be touched on the thread that created it, so calls from other
@@ -63,7 +63,7 @@ namespace ModuleManager
         public static void setCurrentTransactionLog(ref DataGridView trxnLog)
         {
 
-            //this makes the call doversion safe
+            //this makes the call thread safe
             if (TransactionLogProcessor.transactionLog != null)
             {
                 // The check runs against the grid being replaced, so the swap happens on that
@@ -101,7 +101,7 @@ namespace ModuleManager
             BindingSource bSource = new BindingSource();
             bSource.DataSource = mergedResults;
 
-            //call setdatasource which makes it doversion safe:
+            //call setdatasource which makes it thread safe:
             TransactionLogProcessor.setDataSource(bSource);
 
         }
