@@ -110,7 +110,7 @@ namespace SharedTools.ErrorReportingTools
                 
                 string filename = Application.StartupPath + "\\ErrorLog\\ErrorLog-" + index + ".txt";
 
-                // loggingType 0 builds a simple report; any other value builds an extended one.
+                // LOGSIMPLE builds a simple report; any other value builds an extended one.
                 string errorLog = getLog(error,loggingType);
 
                 ReportingHandler reportingHandler = new ReportingHandler();
@@ -202,17 +202,13 @@ namespace SharedTools.ErrorReportingTools
         private string getLog(string error, int loggingType)
         {
 
-            string errorLog;
-            
-            if (loggingType == 0)
+            if (loggingType == Constants.LOGSIMPLE)
             {
-                errorLog = ReportBuilder.buildSimpleReport(error);
-                return errorLog;
+                return ReportBuilder.buildSimpleReport(error);
             }
             else
             {
-                errorLog = ReportBuilder.buildExtendedReport(error);
-                return errorLog;
+                return ReportBuilder.buildExtendedReport(error);
             }
         }
 
@@ -223,7 +219,7 @@ namespace SharedTools.ErrorReportingTools
         ///<param name="loggingType">Type of error logging to be carried out</param>
         private string getLog(Exception error, int loggingType)
         {
-            if (loggingType == 0)
+            if (loggingType == Constants.LOGSIMPLE)
             {
                 return ReportBuilder.buildSimpleReport(error);
             }
