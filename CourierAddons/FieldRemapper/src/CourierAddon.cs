@@ -277,9 +277,9 @@ namespace CourierAddons
         /// Returns the item property named by an accounting field string. An unknown name gives an
         /// empty string, and a property that is null comes back as null.
         /// </summary>
-        private string getMapValue(string mappedTo, ItemRecord itemRecord)
+        private string getMapValue(string accountingField, ItemRecord itemRecord)
         {
-            switch (mappedTo)
+            switch (accountingField)
             {
                 case "QBPOS ID":
                     return itemRecord.Id;
