@@ -34,26 +34,26 @@ namespace SharedTools.RSSTools
 
             foreach (XmlNode node in doc.SelectNodes("rdf:RDF", manager))
             {
-                foreach (XmlNode node1 in node.ChildNodes)
+                foreach (XmlNode item in node.ChildNodes)
                 {
                     // Child elements are matched by Name, meaning the qualified name as written.
                     // Elements written with a prefix, such as "rss:item", are not recognised.
-                    if (node1.Name == "item")
+                    if (item.Name == "item")
                     {
-                        foreach (XmlNode node2 in node1.ChildNodes)
+                        foreach (XmlNode child in item.ChildNodes)
                         {
-                            if (node2.Name == "title")
+                            if (child.Name == "title")
                             {
-                                if (node2.InnerText.ToLower().Contains(keyword.ToLower()))
+                                if (child.InnerText.ToLower().Contains(keyword.ToLower()))
                                 {
-                                    foreach (XmlNode node3 in node1.ChildNodes)
+                                    foreach (XmlNode sibling in item.ChildNodes)
                                     {
-                                        if (node3.Name == "link")
+                                        if (sibling.Name == "link")
                                         {
-                                            url.Add(node3.InnerText);
+                                            url.Add(sibling.InnerText);
                                         }
                                     }
-                                    title.Add(node2.InnerText);
+                                    title.Add(child.InnerText);
                                     result = true;
                                 }
                             }
@@ -72,7 +72,7 @@ namespace SharedTools.RSSTools
         
         /// <summary>
         /// Every keyword must appear in the title (AND), and the first miss rejects the item. An
-        /// empty keyword list never sets give, so nothing matches and the method returns false.
+        /// empty keyword list never sets take, so nothing matches and the method returns false.
         /// </summary>
         public static bool searchFor(XmlDocument doc, ArrayList keyword, out ArrayList url, out ArrayList title)
         {
@@ -86,38 +86,38 @@ namespace SharedTools.RSSTools
 
             foreach (XmlNode node in doc.SelectNodes("rdf:RDF", manager))
             {
-                foreach (XmlNode node1 in node.ChildNodes)
+                foreach (XmlNode item in node.ChildNodes)
                 {
-                    if (node1.Name == "item")
+                    if (item.Name == "item")
                     {
-                        foreach (XmlNode node2 in node1.ChildNodes)
+                        foreach (XmlNode child in item.ChildNodes)
                         {
-                            if (node2.Name == "title")
+                            if (child.Name == "title")
                             {
-                                bool give = false;
+                                bool take = false;
                                 foreach (string s in keyword)
                                 {
-                                    if (node2.InnerText.ToLower().Contains(s.ToLower()))
+                                    if (child.InnerText.ToLower().Contains(s.ToLower()))
                                     {
-                                        give = true;
+                                        take = true;
                                     }
                                     else
                                     {
-                                        give = false;
+                                        take = false;
                                         break;
                                     }
                                 }
-                                if (give)
+                                if (take)
                                 {
                                     result = true;
-                                    foreach (XmlNode node3 in node1.ChildNodes)
+                                    foreach (XmlNode sibling in item.ChildNodes)
                                     {
-                                        if (node3.Name == "link")
+                                        if (sibling.Name == "link")
                                         {
-                                            url.Add(node3.InnerText);
+                                            url.Add(sibling.InnerText);
                                         }
                                     }
-                                    title.Add(node2.InnerText);
+                                    title.Add(child.InnerText);
 
                                 }
                             }
@@ -152,18 +152,18 @@ namespace SharedTools.RSSTools
 
             foreach (XmlNode node in doc.SelectNodes("rdf:RDF", manager))
             {
-                foreach (XmlNode node1 in node.ChildNodes)
+                foreach (XmlNode item in node.ChildNodes)
                 {
-                    if (node1.Name == "item")
+                    if (item.Name == "item")
                     {
-                        foreach (XmlNode node2 in node1.ChildNodes)
+                        foreach (XmlNode child in item.ChildNodes)
                         {
-                            if (node2.Name == "title")
+                            if (child.Name == "title")
                             {
                                 bool take = false;
                                 foreach (string s in keyword)
                                 {
-                                    if (node2.InnerText.ToLower().Contains(s.ToLower()))
+                                    if (child.InnerText.ToLower().Contains(s.ToLower()))
                                     {
                                         if (tags.Count > 0)
                                         {
@@ -184,7 +184,7 @@ namespace SharedTools.RSSTools
                                                 {
                                                     int pvalue;
                                                     int cvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(cond, @">([0-9]*)").Groups[1].Value);
-                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue > cvalue)
+                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(child.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue > cvalue)
                                                     {
                                                         take = true;
                                                     }
@@ -193,7 +193,7 @@ namespace SharedTools.RSSTools
                                                 {
                                                     int pvalue;
                                                     int cvalue = int.Parse(System.Text.RegularExpressions.Regex.Match(cond, @"<([0-9]*)").Groups[1].Value);
-                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue < cvalue)
+                                                    if (int.TryParse(System.Text.RegularExpressions.Regex.Match(child.InnerText.ToLower(), @"\$([0-9]*)").Groups[1].Value, out pvalue) && pvalue < cvalue)
                                                     {
                                                         take = true;
                                                     }
@@ -204,7 +204,7 @@ namespace SharedTools.RSSTools
                                                     // against the lowercased title. Uppercase letters in
                                                     // the pattern therefore only match if the pattern is
                                                     // case-insensitive.
-                                                    if (System.Text.RegularExpressions.Regex.Match(node2.InnerText.ToLower(), cond.Substring(1, cond.Length - 2)).Success)
+                                                    if (System.Text.RegularExpressions.Regex.Match(child.InnerText.ToLower(), cond.Substring(1, cond.Length - 2)).Success)
                                                     {
                                                         take = true;
                                                     }
@@ -228,14 +228,14 @@ namespace SharedTools.RSSTools
                                 if (take)
                                 {
                                     result = true;
-                                    foreach (XmlNode node3 in node1.ChildNodes)
+                                    foreach (XmlNode sibling in item.ChildNodes)
                                     {
-                                        if (node3.Name == "link")
+                                        if (sibling.Name == "link")
                                         {
-                                            url.Add(node3.InnerText);
+                                            url.Add(sibling.InnerText);
                                         }
                                     }
-                                    title.Add(node2.InnerText);
+                                    title.Add(child.InnerText);
 
                                 }
                             }
