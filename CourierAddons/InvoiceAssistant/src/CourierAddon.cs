@@ -119,15 +119,14 @@ namespace CourierAddons
         public void onInvoiceImport(ref ArrayList invoiceList)
         {
             try{
-                string InvoicesRecorded = string.Empty;
-                InvoicesRecorded = @"<RecordInvoice><InvoiceTickerUpdate Count=""" + invoiceList.Count + @""" /></RecordInvoice>";
+                string InvoicesRecorded = @"<RecordInvoice><InvoiceTickerUpdate Count=""" + invoiceList.Count + @""" /></RecordInvoice>";
                 WebService ws = new WebService();
                 ws.Timeout = 5000;
                 // The service account's password is a setting of Courier's config.
                 string connectionTicket = ws.authenticate("counter", System.Configuration.ConfigurationManager.AppSettings["InvoiceCounterPassword"]);
                 try
                 {
-                    string result = ws.sendRequestXML(connectionTicket, InvoicesRecorded);
+                    ws.sendRequestXML(connectionTicket, InvoicesRecorded);
                 }
                 finally
                 {
