@@ -45,9 +45,8 @@ namespace SharedTools.ExcelTools
                     // Sheet names cannot contain ']', so strip it to keep the name inside the brackets
                     string sheetName = (workBookName ?? string.Empty).Replace("]", string.Empty);
 
-                    string queryString = string.Empty;
                     // The trailing "$" addresses the whole worksheet by name in Jet's Excel SQL.
-                    queryString = "SELECT * FROM [" + sheetName + "$]";
+                    string queryString = "SELECT * FROM [" + sheetName + "$]";
                     db.query(queryString, out rowList, true);
                     db.disconnect();
                     return rowList;

@@ -118,7 +118,7 @@ namespace SharedTools.FileTools
                         {
                             // Top-level folder files are added without the duplicate check that
                             // the recursive helper uses.
-                            returnData = checkSubDirectories(dirs[i].ToString(), returnData);
+                            returnData = checkSubDirectories(dirs[i], returnData);
                         }
                     }
                     catch (Exception e)
@@ -153,9 +153,8 @@ namespace SharedTools.FileTools
 
                 // A folder adds its own images, then each of its subfolders is searched the same
                 // way.
-                foreach (Object o in imagetypes)
+                foreach (string filter in imagetypes)
                 {
-                    string filter = (string)o;
                     string[] fileList = Directory.GetFiles(path, filter);
                     for (i = 0; i < fileList.Length; i++)
                     {
@@ -167,7 +166,7 @@ namespace SharedTools.FileTools
                 {
                     // The list is filled in place; the return value is ignored because it is
                     // the same list.
-                    checkSubDirectories(dirs[j].ToString(), filesfound);
+                    checkSubDirectories(dirs[j], filesfound);
                 }
             }
             catch (Exception e)

@@ -24,7 +24,7 @@ namespace SharedTools.FormTools
         public void fade(object sender, DoWorkEventArgs e)
         {
             // Fades in over ten ticks of one second each.
-            WindowFadeIn(1000, (float)0.1);
+            WindowFadeIn(1000, 0.1f);
             
         }
 

@@ -17,8 +17,7 @@ namespace SharedTools.ErrorReportingTools.Processors {
         /// </summary>
         /// <param name="errorMessage">The error message to build the report from</param>
         public static string buildExtendedReport(string errorMessage) {
-            string message = string.Empty;
-            message = DateTime.Now.ToString() + "\n";
+            string message = DateTime.Now.ToString() + "\n";
             message += InformationGatherer.getOSInfo() + "\n";
             message += InformationGatherer.getOther() + "\n";
             message += "Error: " + errorMessage;
@@ -29,8 +28,7 @@ namespace SharedTools.ErrorReportingTools.Processors {
         /// </summary>
         /// <param name="errorMessage">Exception to build report from</param>
         public static string buildSimpleReport(Exception errorMessage) {
-            string message =  string.Empty;
-            message = DateTime.Now.ToString() + "\nError: ";
+            string message = DateTime.Now.ToString() + "\nError: ";
             message += errorMessage.Message + "\nStack Trace: ";
             message += errorMessage.StackTrace + "\n Inner Exception: ";
             message += errorMessage.InnerException + "\n";
@@ -41,8 +39,7 @@ namespace SharedTools.ErrorReportingTools.Processors {
         /// </summary>
         /// <param name="errorMessage">Exception to build report from</param>
         public static string buildExtendedReport(Exception errorMessage) {
-            string message = string.Empty;
-            message = DateTime.Now.ToString() + "\n";
+            string message = DateTime.Now.ToString() + "\n";
             message += InformationGatherer.getOSInfo() + "\n";
             message += InformationGatherer.getOther() + "\n";
             message += errorMessage.Message + "\nStack Trace: ";
